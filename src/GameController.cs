@@ -756,7 +756,7 @@ public class GameController : MonoBehaviour
 			//Add UI
 			for (int i = 0; i < _listDragUI.Count; i++)
 			{
-				_listDragUI[i].GetComponent<CardScript>().UpdateData(_listDragModel[i], isFaceUp: true);
+				_listDragUI[i].GetComponent<CardScript>().UpdateData(_listDragModel[i], bUpdateCardBack: true);
 				_listPileUI[nColumnPile]._holder.AddCardWithAction(_listDragUI[i], TIME_MOVE_END_DRAG, 0);
 			}
 

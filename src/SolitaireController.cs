@@ -117,7 +117,7 @@ public class SolitaireController
 
     public void ChangeTypeDraw(bool bIsDraw3)
     {
-        StackCardModel.Draw eTypeDraw = bIsDraw3 ? StackCardModel.Draw.Draw3 : StackCardModel.Draw.Draw1;
+        StackCardModel.Draw eTypeDraw = bIsDraw3 ? StackCardModel.Draw.DRAW_3 : StackCardModel.Draw.DRAW_1;
         _stack.TypeDraw = eTypeDraw;
         _remindStack.TypeDraw = eTypeDraw;
     }
