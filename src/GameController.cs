@@ -171,6 +171,7 @@ public class GameController : MonoBehaviour
 
 		_adsManager.InitFullAds();
 		StartCoroutine("Wait");
+		StartCoroutine("FadeSlashScene");
 	}
 
 	private IEnumerator FadeSlashScene()

@@ -209,8 +209,8 @@ public class UIController : MonoBehaviour
     #region Display Button
     /// <summary>
     /// Flips the flag, then tweens over 0.3 seconds. The flag starts true, so the first press turns
-    /// the button 180 degrees and moves the panel to its recorded start height. The next press
-    /// rotates the button back and moves the panel 140 below wherever it currently is.
+    /// the button 180 degrees and lowers the panel 140 below wherever it currently is. The next press
+    /// rotates the button back and returns the panel to its recorded start height.
     /// </summary>
     public void OnUpDownClick()
     {
@@ -219,12 +219,12 @@ public class UIController : MonoBehaviour
         if (_bIsUpBotPanel)
         {
             _upDownButton.DORotate(Vector3.zero, 0.3f);
-            _botPanel.DOLocalMoveY(_botPanel.transform.localPosition.y - 140f, 0.3f);
+            _botPanel.DOLocalMoveY(_defaultPosBotPanel.y, 0.3f);
         }
         else
         {
             _upDownButton.DORotate(new Vector3(0, 0, 180), 0.3f);
-            _botPanel.DOLocalMoveY(_defaultPosBotPanel.y, 0.3f);
+            _botPanel.DOLocalMoveY(_botPanel.transform.localPosition.y - 140f, 0.3f);
         }
     }
     #endregion
