@@ -503,6 +503,7 @@ public class GameController : MonoBehaviour
 				CheckListWasteUI();
 
 				IncreaseMove();
+				CheckWinUI();
 				return true;
 			}
 		}

@@ -107,8 +107,11 @@ public class StatisticManager
 
     void UpdateInStreak()
     {
+        if (bIsInStreak == false)
+        {
+            CurrentStreak = 0;
+        }
         bIsInStreak = false;
-        CurrentStreak = 0;
     }
 
     void OnWinGameNotify()
@@ -123,6 +126,7 @@ public class StatisticManager
     void UpdateStreak()
     {
         CurrentStreak++;
+        bIsInStreak = true;
         LongStreak = CurrentStreak > LongStreak ? CurrentStreak : LongStreak;
     }
 

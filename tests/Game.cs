@@ -21,10 +21,19 @@ public class Game
 
 	public Game(string sFolder = null)
 	{
-		Folder = sFolder ?? NewFolder();
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
-		// A new start of the app: the statics of the game and the stand-ins as a new process has them
-		// (no singletons, listeners or platform; empty lists and tables).
+		Folder = Fresh(sFolder);
+		Application.logMessageReceived += (sCondition, sStack, eType) => Log.Add((eType == LogType.Exception ? "EXCEPTION " : "") + sCondition + (eType == LogType.Exception ? sStack : ""));
+		Scene = new Scene();
+		Scene.Start();
+		Assert.DoesNotContain(Log, l => l.StartsWith("EXCEPTION"));
+	}
+
+	/// <summary>A new start of the app in that data folder (else a new one): the statics of the game and
+	/// the stand-ins as a new process has them (no singletons, listeners or platform; empty tables).</summary>
+	public static string Fresh(string sFolder = null)
+	{
+		sFolder = sFolder ?? NewFolder();
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", sFolder);
 		foreach (Assembly a in new[] { typeof(GameController).Assembly, typeof(Engine).Assembly })
 			foreach (Type t in a.GetTypes().Where(t => !t.ContainsGenericParameters))
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
@@ -34,10 +43,7 @@ public class Game
 					else if (value is IDictionary d) d.Clear();
 					else if (value is IList l && !(value is Array)) l.Clear();
 				}
-		Application.logMessageReceived += (sCondition, sStack, eType) => Log.Add((eType == LogType.Exception ? "EXCEPTION " : "") + sCondition + (eType == LogType.Exception ? sStack : ""));
-		Scene = new Scene();
-		Scene.Start();
-		Assert.True(!Log.Any(l => l.StartsWith("EXCEPTION")), string.Join("|", Log));
+		return sFolder;
 	}
 
 	public static string NewFolder()
@@ -92,10 +98,11 @@ public class Game
 
 	/// <summary>A save of the game's own SaveModel: the piles ("2C# QH": 2C face down) and foundations
 	/// as given, every other card in the stock.</summary>
-	public static string WriteSave(string[] piles, string[] foundations, int nMove = 0)
+	public static string WriteSave(string[] piles, string[] foundations, StackCardModel.Draw eDraw = StackCardModel.Draw.DRAW_1)
 	{
 		string sFolder = NewFolder();
-		SaveModel model = new SaveModel { Move = nMove, Deck = new DeckModel() };
+		SaveModel model = new SaveModel { Deck = new DeckModel() };
+		model.Stack.TypeDraw = model.RemindStack.TypeDraw = eDraw;
 		model.Deck.Init();
 		foreach (string sPile in piles)
 		{

@@ -241,7 +241,9 @@ public class JobTests
 	[Fact]
 	public void Job13_PauseSavesTheGameAndANewStartRestoresIt()
 	{
-		Game game = new Game(Game.WriteSave(Game.PILES, Game.NO_FOUNDATIONS));
+		string sFolder = Game.WriteSave(Game.PILES, Game.NO_FOUNDATIONS);
+		Game.WritePrefs(sFolder, "IsDisplayTimeMove=1");
+		Game game = new Game(sFolder);
 		game.Do("drag QH p1");
 		game.Do("deck");
 		game.Do("pause");
@@ -249,11 +251,14 @@ public class JobTests
 		foreach (string sFile in new[] { "SaveGame.abc", "Statistic.abc" })
 			System.IO.File.Copy(System.IO.Path.Combine(game.Folder, sFile), System.IO.Path.Combine(sCopy, sFile));
 		game.Scene.Quit();
+		Game.WritePrefs(sCopy, "IsDisplayTimeMove=1");
 		game = new Game(sCopy);
 		Assert.Equal(sBoard, game.Board);
+		Assert.StartsWith("Score: 5   Move: 2", game.Line("Score"));
 		game.Do("undo");
 		game.Do("undo");
 		Assert.Equal("KS", game.Pile(1));
+		Assert.StartsWith("Score: 0   Move: 0", game.Line("Score"));
 	}
 
 	[Fact]
@@ -348,7 +353,7 @@ public class JobTests
 	[Fact]
 	public void Job20_EffectsWorkOnObjectsInAScene()
 	{
-		new Game().Scene.Quit();
+		Game.Fresh();
 		GameObject parent = new GameObject("Parent");
 		GameObject button = new GameObject("Button");
 		button.transform.SetParent(parent.transform);

@@ -1,0 +1,137 @@
+// Tests of the parts the jobs rest on, where the job tests do not reach: statistics, achievements,
+// the ad rota, the save round trip, Util and the waste keeping step with the model.
+using System.Collections.Generic;
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+public class PartsTests
+{
+	static readonly string[] NO_PILES = { "", "", "", "", "", "", "" };
+
+	[Fact]
+	public void TheLastCardTappedFromTheWasteWinsToo()
+	{
+		Game game = new Game(Game.WriteSave(NO_PILES, Game.ALL_BUT_KH));
+		game.Do("deck");
+		game.Do("tap KH");
+		Assert.Contains("[Win] You won!", game.Table);
+		Assert.Equal(1, StatisticManager.GetInstance().GameWon);
+	}
+
+	[Fact]
+	public void StatisticsCountGamesWinsMovesAndStreaks()
+	{
+		Game game = new Game(Game.WriteSave(new[] { "KH", "", "", "", "", "", "" }, Game.ALL_BUT_KH));
+		StatisticManager stats = StatisticManager.GetInstance();
+		game.Do("tap KH");
+		Assert.Equal(1, stats.CurrentStreak);
+		Assert.Equal(stats.TotalTime, stats.BestTime);
+		Assert.Equal(1, stats.TotalMove);
+		game.Do("new");
+		Assert.Equal(1, stats.GamePlay);
+		Assert.Equal(1f, stats.WinPercent);
+		Assert.Equal(1, stats.CurrentStreak);
+		game.Do("menu");
+		game.Do("new");
+		Assert.Equal(0, stats.CurrentStreak);
+		Assert.Equal(1, stats.LongStreak);
+		Assert.Equal(0.5f, stats.WinPercent);
+		Assert.InRange(stats.AvgTime, (stats.TotalTime - 1) / 2f, stats.TotalTime / 2f);
+	}
+
+	[Fact]
+	public void ThreeWinsInARowReportTheStreak()
+	{
+		string sWinSave = System.IO.Path.Combine(Game.WriteSave(new[] { "KH", "", "", "", "", "", "" }, Game.ALL_BUT_KH), "SaveGame.abc");
+		string sFolder = Game.NewFolder();
+		Game game = null;
+		for (int i = 0; i < 3; i++)
+		{
+			game?.Scene.Quit();
+			System.IO.File.Copy(sWinSave, System.IO.Path.Combine(sFolder, "SaveGame.abc"), true);
+			game = new Game(sFolder);
+			game.Do("tap KH");
+			game.Do("new");
+		}
+		Assert.Equal(3, StatisticManager.GetInstance().LongStreak);
+		Assert.Contains("Reported achievement ACHIEVEMENT_WIN_STREAK_ID", game.Log);
+	}
+
+	[Fact]
+	public void AchievementTriggers()
+	{
+		Game.Fresh();
+		List<string> log = new List<string>();
+		Application.logMessageReceived += (s, t, e) => log.Add(s);
+		PlayGamesPlatform.Activate();
+		AchievementManager.GetInstance().Init();
+		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementNewGame);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
+		Assert.Empty(log);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
+		Messenger.Broadcast(Constant.Message.Msg_AchivementWinStreak, 2);
+		Assert.Equal(new[] { "Reported achievement ACHIEVEMENT_TRY_HARD_ID" }, log);
+	}
+
+	[Fact]
+	public void TheAdRotaShowsOneFullScreenAdInThreeUnlessPlayWasLong()
+	{
+		Game.Fresh();
+		List<string> log = new List<string>();
+		Application.logMessageReceived += (s, t, e) => log.Add(s);
+		AdsManager ads = new GameObject("Ads").AddComponent<AdsManager>();
+		ads.InitFullAds();
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Frame(Scene.FRAME);
+			ads.ShowAds(10);
+		}
+		Assert.Equal(2, log.Count(l => l.EndsWith(" shown")));
+		Engine.Frame(Scene.FRAME);
+		ads.ShowAds(150);
+		Assert.Equal(3, log.Count(l => l.EndsWith(" shown")));
+	}
+
+	[Fact]
+	public void UtilConversions()
+	{
+		Assert.Equal("0:00", Util.ConvertToTime(0));
+		Assert.Equal("1:05", Util.ConvertToTime(65));
+		Assert.Equal("10:00", Util.ConvertToTime(600));
+		Assert.True(Util.ConvetIntToBool(1));
+		Assert.False(Util.ConvetIntToBool(2));
+		Assert.Equal(1, Util.ConvertBoolToInt(true));
+		Assert.Equal(0, Util.ConvertBoolToInt(false));
+	}
+
+	[Fact]
+	public void TheWasteKeepsStepWithTheModelThroughDrawsTurnOversUndoAndMoves()
+	{
+		string sFolder = Game.WriteSave(new[] { "4H", "", "", "", "", "", "" }, Game.NO_FOUNDATIONS, StackCardModel.Draw.DRAW_3);
+		Game.WritePrefs(sFolder, "IsDraw3=1");
+		Game game = new Game(sFolder);
+		System.Action inStep = () => Assert.Equal(string.Join(" ", game.Model.ListWaste.Select(Game.Name)), game.Waste);
+		for (int i = 0; i < 36; i++)
+		{
+			game.Do(i < 18 ? "deck" : "undo");
+			inStep();
+		}
+		game.Do("deck");
+		Assert.Equal("AS 2S 3S", game.Waste);
+		game.Do("tap 3S");
+		Assert.Equal("AS 2S", game.Waste);
+		game.Do("undo");
+		inStep();
+		CardScript top = game.Scene.WasteCards().Last();
+		Vector3 slot = top.transform.position;
+		game.Scene.DragTo(top, new Vector3(-500, -500, 0));
+		game.Scene.Settle();
+		inStep();
+		Assert.True(Vector3.Distance(slot, top.transform.position) < 0.01f);
+	}
+}
