@@ -125,8 +125,8 @@ public class Game
 	}
 
 	/// <summary>A table with a move for each rule: QH onto KS, JC onto QH, AH to a foundation, 8D onto
-	/// 9S; 9S has nowhere to go.</summary>
-	public static string[] PILES = { "KS", "2C# QH", "3C# JC", "AH", "4D# 9S", "", "5S# 8D" };
+	/// 9S, a black 2 onto 3H; 9S has nowhere to go.</summary>
+	public static string[] PILES = { "KS", "2C# QH", "3C# JC", "AH", "4D# 9S", "3H", "5S# 8D" };
 	public static string[] NO_FOUNDATIONS = { "", "", "", "" };
 	public static string[] ALL_BUT_KH =
 	{

@@ -56,7 +56,7 @@ public class JobTests
 	[Fact]
 	public void Job03_DragMovesAllowedCardsTurnsUpAndPutsRefusedOnesBack()
 	{
-		Game game = new Game(Game.WriteSave(Game.PILES, Game.NO_FOUNDATIONS));
+		Game game = new Game(Game.WriteSave(Game.PILES, new[] { "AS 2S", "", "", "" }));
 		game.Do("drag QH p1");
 		Assert.Equal("KS QH", game.Pile(1));
 		Assert.Equal("2C", game.Pile(2));
@@ -64,14 +64,18 @@ public class JobTests
 		game.Do("drag JC p4");
 		Assert.Equal("## JC", game.Pile(3));
 		Assert.Equal("AH", game.Pile(4));
-		game.Do("drag 9S p6");
-		Assert.Equal("## 9S", game.Pile(5));
 		game.Do("drag AH f2");
 		Assert.Equal("AH", game.Foundation(2));
 		Assert.Equal("", game.Pile(4));
 		Assert.Equal("Score: 15", game.Line("Score"));
+		game.Do("drag 9S p4");
+		Assert.Equal("## 9S", game.Pile(5));
 		game.Do("drag KS p4");
 		Assert.Equal("KS QH", game.Pile(4));
+		game.Do("drag 2S p6");
+		Assert.Equal("3H 2S", game.Pile(6));
+		Assert.Equal("AS", game.Foundation(1));
+		Assert.Equal("Score: 0", game.Line("Score"));
 	}
 
 	[Fact]

@@ -123,7 +123,8 @@ public class PartsTests
 		}
 		game.Do("deck");
 		Assert.Equal("AS 2S 3S", game.Waste);
-		game.Do("tap 3S");
+		game.Do("drag 3S p1");
+		Assert.Equal("4H 3S", game.Pile(1));
 		Assert.Equal("AS 2S", game.Waste);
 		game.Do("undo");
 		inStep();
