@@ -161,7 +161,7 @@ public class JobTests
 		game.Do("close");
 		game.Log.Clear();
 		game.Do("deck");
-		Assert.Equal(3, game.Scene.WasteCards().Count);
+		Assert.Equal(3, game.Scene.WasteCards().Select(c => c.transform.position.x).Distinct().Count());
 		Assert.DoesNotContain(game.Log, l => l.StartsWith("Sound"));
 		game = game.Restart();
 		game.Do("options");
