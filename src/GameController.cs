@@ -330,11 +330,10 @@ public class GameController : MonoBehaviour
 		switch (_eDragCardType)
 		{
 			case DragCardType.Pile:
-			case DragCardType.Foundation:
 				CheckDoubleClickCardPile(card);
 				break;
 			case DragCardType.Waste:
-				CheckDoubleClickCardWaste(card);
+				CheckDoubleClickCardWaste(_wasteUI.GetLastCardActive());
 				break;
 		}
 	}

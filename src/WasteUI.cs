@@ -64,6 +64,7 @@ public class WasteUI : MonoBehaviour
 	public void Clear()
 	{
 		_listCard.Clear();
+		DisableLastCard();
 	}
 
 	public GameObject GetLastCardActive()

@@ -21,6 +21,41 @@ public class PartsTests
 	}
 
 	[Fact]
+	public void ATapOnALowerWasteCardMovesTheTopCard()
+	{
+		string sFolder = Game.WriteSave(new[] { "4H", "", "", "", "", "", "" }, Game.NO_FOUNDATIONS, StackCardModel.Draw.DRAW_3);
+		Game.WritePrefs(sFolder, "IsDraw3=1");
+		Game game = new Game(sFolder);
+		game.Do("deck");
+		game.Do("tap AS");
+		Assert.Equal("4H 3S", game.Pile(1));
+		Assert.Equal("AS 2S", game.Waste);
+		Assert.Equal(string.Join(" ", game.Model.ListWaste.Select(Game.Name)), game.Waste);
+	}
+
+	[Fact]
+	public void ATapOnAFoundationsCardChangesNothing()
+	{
+		Game game = new Game(Game.WriteSave(new[] { "2C# 5H# AC", "", "", "", "", "", "" }, new[] { "AD 2D 3D", "", "", "" }));
+		string sTable = game.Table;
+		game.Do("tap 3D");
+		Assert.Equal(sTable, game.Table);
+		Assert.Equal("AC", Game.Name(game.Model.ListPiles[0].GetLastCard()));
+	}
+
+	[Fact]
+	public void ANewGameLeavesNoCardOnTheWaste()
+	{
+		Game game = new Game();
+		for (int i = 0; i < 3; i++) game.Do("deck");
+		game.Do("menu");
+		game.Do("new");
+		Assert.Empty(game.Scene.WasteCards());
+		Transform waste = game.Scene._wasteUI.transform;
+		Assert.All(Enumerable.Range(0, waste.childCount), i => Assert.False(waste.GetChild(i).gameObject.activeSelf));
+	}
+
+	[Fact]
 	public void StatisticsCountGamesWinsMovesAndStreaks()
 	{
 		Game game = new Game(Game.WriteSave(new[] { "KH", "", "", "", "", "", "" }, Game.ALL_BUT_KH));
