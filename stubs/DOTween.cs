@@ -14,9 +14,9 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, Flash }
+	public enum Ease { Linear, Flash }
 	public enum PathType { Linear, CatmullRom }
-	public enum PathMode { Ignore, Full3D }
+	public enum PathMode { Full3D }
 
 	public class Tween
 	{
@@ -91,7 +91,7 @@ namespace DG.Tweening
 
 		public static Sequence Sequence() { return Add(new Sequence()); }
 
-		public static int Kill(object targetOrId, bool complete = false)
+		public static int Kill(object targetOrId)
 		{
 			return _listActive.RemoveAll(t => t.HasTarget(targetOrId));
 		}

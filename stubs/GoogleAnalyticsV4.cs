@@ -1,12 +1,9 @@
 /*
- * Analytics stand-in for GoogleAnalyticsV4: keeps the logged events in memory and sends nothing.
+ * Analytics stand-in for GoogleAnalyticsV4: LogEvent does nothing; no event is kept or sent.
  */
-using System.Collections.Generic;
-
 public class GoogleAnalyticsV4
 {
 	static GoogleAnalyticsV4 _instance;
-	public List<string> _listEvent = new List<string>();
 
 	public static GoogleAnalyticsV4 getInstance()
 	{
@@ -18,6 +15,5 @@ public class GoogleAnalyticsV4
 
 	public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
 	{
-		_listEvent.Add(eventCategory + "/" + eventAction);
 	}
 }
