@@ -382,7 +382,9 @@ public class JobTests
 		paths.target = mover.transform;
 		Engine.Frame(2f);
 		Assert.NotEqual(0, mover.transform.position.x);
-		Engine.Frame(2.5f);
-		Assert.Equal(1, DG.Tweening.DOTween.TotalPlayingTweens());
+		Engine.Frame(2f);
+		Assert.True(Vector3.Distance(Vector3.zero, mover.transform.position) < 0.01f);
+		Engine.Frame(0.5f);
+		Assert.True(Vector3.Distance(Vector3.zero, mover.transform.position) > 1);
 	}
 }
