@@ -1,5 +1,5 @@
 // Tests of the parts the jobs rest on, where the job tests do not reach: statistics, achievements,
-// the ad rota, the save round trip, Util and the waste keeping step with the model.
+// the ad rota, the save round trip, Util, taps on the waste and the foundations, and the waste keeping step with the model.
 using System.Collections.Generic;
 using System.Linq;
 using GooglePlayGames;
