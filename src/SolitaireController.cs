@@ -281,7 +281,7 @@ public class SolitaireController
         int nStackCountBefore = _stack.ListCard.Count;
 
         //Hạn chế Click Mượn Bài cho Vegas Score Mode
-        _nCountVegasClickDeck = (_eTypeScore == Score.Vegas && nStackCountBefore < (int)_stack.TypeDraw) ? _nCountVegasClickDeck + 1 : _nCountVegasClickDeck;
+        _nCountVegasClickDeck = (_eTypeScore == Score.Vegas && nStackCountBefore == 0) ? _nCountVegasClickDeck + 1 : _nCountVegasClickDeck;
         if (_eTypeScore == Score.Vegas && _nCountVegasClickDeck >= (int)_stack.TypeDraw && nStackCountBefore < (int)_stack.TypeDraw)
         {
             return false;

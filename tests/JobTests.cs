@@ -51,6 +51,19 @@ public class JobTests
 		game.Do("deck");
 		Assert.Contains("Stock: empty", game.TopRow);
 		Assert.Equal(sTopRow, game.TopRow);
+
+		// Vegas, draw 3, 23 cards in the stock: each pass ends on two cards, and three passes are allowed.
+		string sFolder = Game.WriteSave(new[] { "", "", "", "", "", "", "" }, new[] { Game.ALL_BUT_KH[0], Game.ALL_BUT_KH[1], "AD 2D 3D", "" }, StackCardModel.Draw.DRAW_3);
+		Game.WritePrefs(sFolder, "TypeScore=1", "IsDraw3=1");
+		game = new Game(sFolder);
+		for (int nPass = 1; nPass <= 3; nPass++)
+		{
+			for (int i = 0; i < 8; i++) game.Do("deck");
+			Assert.Contains("Stock: empty", game.TopRow);
+			Assert.Equal(2, game.Scene.WasteCards().Count);
+			game.Do("deck");
+			Assert.Contains(nPass < 3 ? "Stock: ##" : "Stock: empty", game.TopRow);
+		}
 	}
 
 	[Fact]
