@@ -79,6 +79,12 @@ public class GameController : MonoBehaviour
 	public UIController _UIController;
 	public Image _slashScene;
 	public Image _icon;
+
+	/// <summary>Seconds of play in the game on the table.</summary>
+	public int GameTime
+	{
+		get { return _nTime; }
+	}
 	#endregion
 	#endregion
 

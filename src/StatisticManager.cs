@@ -134,11 +134,11 @@ public class StatisticManager
     {
         if (BestTime == 0)
         {
-            BestTime = TotalTime;
+            BestTime = _gameController.GameTime;
         }
         else
         {
-            BestTime = TotalTime < BestTime ? TotalTime : BestTime;
+            BestTime = _gameController.GameTime < BestTime ? _gameController.GameTime : BestTime;
         }
     }
 

@@ -60,9 +60,11 @@ public class PartsTests
 	{
 		Game game = new Game(Game.WriteSave(new[] { "KH", "", "", "", "", "", "" }, Game.ALL_BUT_KH));
 		StatisticManager stats = StatisticManager.GetInstance();
+		stats.TotalTime = 100;
+		game.Do("wait 3");
 		game.Do("tap KH");
 		Assert.Equal(1, stats.CurrentStreak);
-		Assert.Equal(stats.TotalTime, stats.BestTime);
+		Assert.InRange(stats.BestTime, 2, 4);
 		Assert.Equal(1, stats.TotalMove);
 		game.Do("new");
 		Assert.Equal(1, stats.GamePlay);
