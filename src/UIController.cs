@@ -77,6 +77,8 @@ public class UIController : MonoBehaviour
         Messenger.RemoveListener<bool>(Constant.Message.Msg_OptionCheckTimeMove, CheckTimeMove);
         Messenger.RemoveListener<bool>(Constant.Message.Msg_OptionCheckLeftHand, CheckLeftHand);
         Messenger.RemoveListener<Constant.TypeScore>(Constant.Message.Msg_OptionButtonScore, CheckScore);
+        Messenger.RemoveListener(Constant.Message.Msg_AdsLoaded, AdsLoaded);
+        Messenger.RemoveListener(Constant.Message.Msg_AdsFailedToLoad, AdsFailedToLoad);
     }
     #endregion
 

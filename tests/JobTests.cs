@@ -315,6 +315,9 @@ public class JobTests
 		game.Do("pause");
 		game.Do("resume");
 		Assert.Equal(new[] { "Ads: banner BANNER_AD_UNIT_ID loaded" }, game.Log);
+		Object.Destroy(game.Scene._ui.gameObject);
+		Messenger.Broadcast(Constant.Message.Msg_AdsFailedToLoad);
+		Assert.False(game.Scene._ads.activeSelf);
 	}
 
 	[Fact]
