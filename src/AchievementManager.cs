@@ -3,7 +3,7 @@ using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 
 
-    public class AchievementManager : MonoBehaviour
+    public class AchievementManager
     {
         private static AchievementManager _instance = null;
 
@@ -58,7 +58,7 @@ using System.Collections.Generic;
 
         public void ReportUnsendAchievement()
         {
-            foreach (var dict in _listAchievement)
+            foreach (var dict in new Dictionary<string, bool>(_listAchievement))
             {
                 if (!dict.Value)
                 {
@@ -72,6 +72,7 @@ using System.Collections.Generic;
         {
             Social.ReportProgress(sAchievementID, 100.0f, (bool result) =>
             {
+                _listAchievement[sAchievementID] = result;
                 Debug.Log(result ? "Reported achievement " + sAchievementID : "Failed to report achievement " + sAchievementID);
             });
         }

@@ -113,6 +113,12 @@ public class PartsTests
 		Messenger.Broadcast(Constant.Message.Msg_AchivementReplay);
 		Messenger.Broadcast(Constant.Message.Msg_AchivementWinStreak, 2);
 		Assert.Equal(new[] { "Reported achievement ACHIEVEMENT_TRY_HARD_ID" }, log);
+		Social.Active = null;
+		Messenger.Broadcast(Constant.Message.Msg_AchivementFirstDragAce);
+		PlayGamesPlatform.Activate();
+		AchievementManager.GetInstance().ReportUnsendAchievement();
+		AchievementManager.GetInstance().ReportUnsendAchievement();
+		Assert.Equal(new[] { "Reported achievement ACHIEVEMENT_TRY_HARD_ID", "Failed to report achievement ACHIEVEMENT_FIRST_MOVE_ACE_ID", "Reported achievement ACHIEVEMENT_FIRST_MOVE_ACE_ID" }, log);
 	}
 
 	[Fact]
