@@ -1069,6 +1069,7 @@ public class GameController : MonoBehaviour
 			{
 				//3. Remove in waste list
 				cardUI.transform.SetParent(_deckContainer.transform);
+				_listCardPool.Add(cardUI.GetComponent<CardScript>());
 			}
 		}
 		_wasteUI.RemoveCard(nWasteCount);
@@ -1263,6 +1264,7 @@ public class GameController : MonoBehaviour
 		card.SetActive(false);
 		_blackLayer.SetActive(false);
 		card.transform.SetParent(_deckContainer.transform);
+		_listCardPool.Add(card.GetComponent<CardScript>());
 	}
 	#endregion
 
@@ -1496,6 +1498,7 @@ public class GameController : MonoBehaviour
 		Vector3 curMovePos = cardUI.transform.position;
 		cardUI.transform.SetParent(_deckContainer.transform);
 		_listPileUI[nEndIndex]._holder.RemoveLastCard();
+		_listCardPool.Add(cardUI.GetComponent<CardScript>());
 
 		CreateCardWaste();
 		SetDataListWaste();
@@ -1533,6 +1536,7 @@ public class GameController : MonoBehaviour
 	private void CallBackMoveUndoFromStock(Transform card)
 	{
 		card.SetParent(_deckContainer.transform);
+		_listCardPool.Add(card.GetComponent<CardScript>());
 	}
 	private IEnumerator BlockUI(float nTimeBlock)
 	{
