@@ -53,7 +53,7 @@ public class DeckModel {
 		int nCount = _listCard.Count;
 		for (int i = 0; i < nCount; i++)
 		{
-			tmp_Index = UnityEngine.Random.Range(0, _listCard.Count);
+			tmp_Index = UnityEngine.Random.Range(i, _listCard.Count);
 			tmpCard		      = _listCard[i];
 			_listCard[i]      = _listCard[tmp_Index];
 			_listCard[tmp_Index] = tmpCard;
