@@ -62,7 +62,7 @@ public class StatisticPanel : PanelScript
         _gamePlay.SetContent(_nGamePlay.ToString());
         _gameWon.SetContent(_nGameWon.ToString());
 
-        _win.SetContent(_nWinPercent == 0 ? "---" : _nWinPercent.ToString());
+        _win.SetContent(_nWinPercent == 0 ? "---" : (_nWinPercent * 100).ToString("0") + "%");
         _totalMove.SetContent(_nTotalMove.ToString());
         _totalTime.SetContent(Util.ConvertToTime(_nTotalTime));
 
