@@ -83,6 +83,7 @@ public class AdsManager : MonoBehaviour
     IEnumerator TryToLoad()
     {
         RemoveCallbackFullBanner();
+        _interstitial.Destroy();
         yield return new WaitForSeconds(30.0f);
         InitFullAds();
     }
@@ -90,6 +91,7 @@ public class AdsManager : MonoBehaviour
     private void OnFullBannerClose(object sender, EventArgs e)
     {
         RemoveCallbackFullBanner();
+        _interstitial.Destroy();
         InitFullAds();
     }
 

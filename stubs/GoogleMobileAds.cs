@@ -1,7 +1,7 @@
 /*
  * Ad stand-in for Google's mobile ads (GoogleMobileAds, GoogleMobileAds.Api): no ad service is
  * reached. A load completes with a blank ad on the next frame; an interstitial's Show logs that it
- * was shown and then raises its closed event.
+ * was shown and then raises its closed event, and Destroy unloads it.
  */
 using System;
 using UnityEngine;
@@ -79,5 +79,7 @@ namespace GoogleMobileAds.Api
 			Debug.Log("Ads: interstitial " + _sAdUnitId + " shown");
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
+
+		public void Destroy() { _bLoaded = false; }
 	}
 }
