@@ -227,7 +227,7 @@ public class GameController : MonoBehaviour
 			return;
 		}
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Open(Application.persistentDataPath + "/" + SAVE_STATISTIC_NAME, FileMode.Open);
+		using FileStream file = File.Open(Application.persistentDataPath + "/" + SAVE_STATISTIC_NAME, FileMode.Open);
 		StatisticModel model = (StatisticModel)bf.Deserialize(file);
 		file.Close();
 
@@ -236,7 +236,7 @@ public class GameController : MonoBehaviour
 	private void LoadLastSave(string json)
 	{
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Open(Application.persistentDataPath + "/" + SAVE_GAME_NAME, FileMode.Open);
+		using FileStream file = File.Open(Application.persistentDataPath + "/" + SAVE_GAME_NAME, FileMode.Open);
 		SaveModel model = (SaveModel)bf.Deserialize(file);
 		file.Close();
 
@@ -276,9 +276,11 @@ public class GameController : MonoBehaviour
 		Messenger.RemoveListener(Constant.Message.Msg_OnHintClick, OnHintClick);
 		Messenger.RemoveListener(Constant.Message.Msg_OnUndoClick, OnUndoClick);
 		Messenger.RemoveListener<bool>(Constant.Message.Msg_OptionCheckDraw3, CheckDraw3);
+		Messenger.RemoveListener<bool>(Constant.Message.Msg_OptionCheckLeftHand, CheckLeftHand);
 		Messenger.RemoveListener<bool>(Constant.Message.Msg_OptionCheckCumulative, CheckCumulative);
 		Messenger.RemoveListener(Constant.Message.Msg_OptionResetVegas, OnResetVegas);
 		Messenger.RemoveListener<Constant.TypeScore>(Constant.Message.Msg_OptionButtonScore, CheckScore);
+		Application.logMessageReceived -= HandleException;
 
 		SaveGameBeforeDestroy();
 		SaveStatisticBeforeDestroy();
@@ -286,7 +288,7 @@ public class GameController : MonoBehaviour
 	void SaveStatisticBeforeDestroy()
 	{
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(Application.persistentDataPath + "/" + SAVE_STATISTIC_NAME);
+		using FileStream file = File.Create(Application.persistentDataPath + "/" + SAVE_STATISTIC_NAME);
 		bf.Serialize(file, StatisticManager.GetInstance().SaveStatistic());
 		file.Close();
 	}
@@ -312,7 +314,7 @@ public class GameController : MonoBehaviour
 		model.CountVegasClickDeck = _solitaireController._nCountVegasClickDeck;
 
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(Application.persistentDataPath + "/" + SAVE_GAME_NAME);
+		using FileStream file = File.Create(Application.persistentDataPath + "/" + SAVE_GAME_NAME);
 		bf.Serialize(file, model);
 		file.Close();
 	}
