@@ -1113,7 +1113,7 @@ public class GameController : MonoBehaviour
 
 		if (_bFirstStart == false)
 		{
-			GoogleAnalyticsV4.GetInstance().LogEvent("Solitaire", " Session game : " + ConvertTimeToLog(_nTime), string.Empty, 0);
+			GoogleAnalyticsV4.getInstance().LogEvent("Solitaire", " Session game : " + ConvertTimeToLog(_nTime), string.Empty, 0);
 		}
 
 		_deckPosition.gameObject.SetActive(true);
@@ -1337,7 +1337,7 @@ public class GameController : MonoBehaviour
 		{
 			OnCountMove();
 		}
-		GoogleAnalyticsV4.GetInstance().LogEvent("Solitaire", "Move", string.Empty, 0);
+		GoogleAnalyticsV4.getInstance().LogEvent("Solitaire", "Move", string.Empty, 0);
 	}
 	private void DecreaseMove()
 	{

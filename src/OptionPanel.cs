@@ -130,7 +130,7 @@ public class OptionPanel : PanelScript
         PlayerPrefs.SetInt(Constant.Option.IsLeftHand, Util.ConvertBoolToInt(bIsActive));
         Messenger.Broadcast<bool>(Constant.Message.Msg_OptionCheckLeftHand, bIsActive);
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Checkbox", "Left Hand - " + bIsActive, string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Checkbox", "Left Hand - " + bIsActive, string.Empty, 0);
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class OptionPanel : PanelScript
         PlayerPrefs.SetInt(Constant.Option.IsDraw3, Util.ConvertBoolToInt(bIsActive));
         Messenger.Broadcast<bool>(Constant.Message.Msg_OptionCheckDraw3, bIsActive);
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Checkbox", "Draw 3 - " + bIsActive, string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Checkbox", "Draw 3 - " + bIsActive, string.Empty, 0);
     }
 
     private void AfterCheckCumulative(bool bIsActive)
@@ -155,7 +155,7 @@ public class OptionPanel : PanelScript
         PlayerPrefs.SetInt(Constant.Option.IsCumulative, Util.ConvertBoolToInt(bIsActive));
         Messenger.Broadcast<bool>(Constant.Message.Msg_OptionCheckCumulative, bIsActive);
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Checkbox", "Cumulative - " + bIsActive, string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Checkbox", "Cumulative - " + bIsActive, string.Empty, 0);
     }
 
     /// <summary>
@@ -172,7 +172,7 @@ public class OptionPanel : PanelScript
         SetVegasObjectVisible(false);
         SoundManager.GetInstance().PlayButtonClick();
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "None Score", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "None Score", string.Empty, 0);
     }
 
     public void OnScoreStandardClick()
@@ -184,7 +184,7 @@ public class OptionPanel : PanelScript
         SetVegasObjectVisible(false);
         SoundManager.GetInstance().PlayButtonClick();
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "Standard Score", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "Standard Score", string.Empty, 0);
     }
 
     public void OnScoreVegasClick()
@@ -196,7 +196,7 @@ public class OptionPanel : PanelScript
         SetVegasObjectVisible(true);
         SoundManager.GetInstance().PlayButtonClick();
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "Vegas Score", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "Vegas Score", string.Empty, 0);
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ public class OptionPanel : PanelScript
         Messenger.Broadcast(Constant.Message.Msg_OptionResetVegas);
 
         SoundManager.GetInstance().PlayButtonClick();
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "Reset Vegas Score", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "Reset Vegas Score", string.Empty, 0);
     }
     #endregion
 }

@@ -147,7 +147,7 @@ public class UIController : MonoBehaviour
         _optionPanel.Show();
         SoundManager.GetInstance().PlayButtonClick();
 
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "Option Click", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "Option Click", string.Empty, 0);
     }
 
     public void OnThemeClick()
@@ -161,7 +161,7 @@ public class UIController : MonoBehaviour
     {
         _gamePanel.Show();
         SoundManager.GetInstance().PlayButtonClick();
-        GoogleAnalyticsV4.GetInstance().LogEvent("Button", "Menu Click", string.Empty, 0);
+        GoogleAnalyticsV4.getInstance().LogEvent("Button", "Menu Click", string.Empty, 0);
     }
 
     public void OnHintClick()

@@ -11,8 +11,6 @@ public class GoogleAnalyticsV4
 		return _instance;
 	}
 
-	public static GoogleAnalyticsV4 GetInstance() { return getInstance(); }
-
 	public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
 	{
 	}
