@@ -1177,7 +1177,7 @@ public class GameController : MonoBehaviour
 		if (bCanHintFromWasteToFoundation)
 		{
 
-			Vector2 posStart = (Vector2)_wasteUI.GetLastCardActive().transform.position;
+			Vector2 posStart = _wasteUI.GetLastCardActive().transform.position;
 
 			Vector2 posEnd = _listPileUI[MAX_PILE + nFoundationIndex]._holder.GetPosLastObject();
 			List<GameObject> lIstCard = new List<GameObject>();
@@ -1213,7 +1213,7 @@ public class GameController : MonoBehaviour
 		bool bCanHintFromPileToFoundation = _solitaireController.CheckHintPileWithWaste(ref nPileIndex);
 		if (bCanHintFromPileToFoundation)
 		{
-			Vector2 posStart = (Vector2)_wasteUI.GetLastCardActive().transform.position;
+			Vector2 posStart = _wasteUI.GetLastCardActive().transform.position;
 
 			Vector2 posEnd = _listPileUI[nPileIndex]._holder.GetPosLastObject();
 			List<GameObject> lIstCard = new List<GameObject>();
@@ -1231,7 +1231,7 @@ public class GameController : MonoBehaviour
 		bool bCanHintFromPileToPile = _solitaireController.CheckHintPileWithPile(ref nStartPileIndex, ref nEndPileIndex, ref nPosStart);
 		if (bCanHintFromPileToPile)
 		{
-			Vector2 posStart = (Vector2)_listPileUI[nStartPileIndex]._holder.GetCardWithIndex(nPosStart).transform.position;
+			Vector2 posStart = _listPileUI[nStartPileIndex]._holder.GetCardWithIndex(nPosStart).transform.position;
 
 			Vector2 posEnd = _listPileUI[nEndPileIndex]._holder.GetPosLastObject();
 			List<GameObject> lIstCard = new List<GameObject>();

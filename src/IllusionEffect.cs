@@ -37,7 +37,7 @@ public class IllusionEffect: MonoBehaviour
         for(int i=0; i<NUMBER_ILLU; ++i) {
             // The clones carry this component but never get Init, so they start no trails of their
             // own.
-            GameObject objIllu = GameObject.Instantiate(gameObject) as GameObject;
+            GameObject objIllu = GameObject.Instantiate(gameObject);
             objIllu.transform.SetParent(parent);
             objIllu.transform.localScale = Vector3.one;
             objIllu.transform.position = this.transform.position;

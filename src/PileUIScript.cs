@@ -8,7 +8,7 @@ public class PileUIScript : MonoBehaviour {
 
 	public bool CheckCard(GameObject card){
 		Vector2 posCard = transform.parent.InverseTransformPoint(card.transform.position);	//Tính tọa độ của card so với hệ cục bộ (Điểm gốc Pivolt - Holder)
-		Vector2 posLocalHolder = ((RectTransform)transform.GetComponent<RectTransform>()).localPosition; // pivot
+		Vector2 posLocalHolder = transform.GetComponent<RectTransform>().localPosition; // pivot
 		Vector2 holderSize = _holder.GetComponent<RectTransform>().sizeDelta;
 		Vector2 cardSize = card.GetComponent<RectTransform>().sizeDelta;
 

@@ -93,7 +93,7 @@ public class StatisticManager
 
     private void UpdateWinPercent()
     {
-        WinPercent = GamePlay == 0 ? 0 : (float)GameWon / (float)GamePlay;
+        WinPercent = GamePlay == 0 ? 0 : (float)GameWon / GamePlay;
     }
 
     void OnNewGameNotify()
@@ -102,7 +102,7 @@ public class StatisticManager
         UpdateWinPercent();
         UpdateInStreak();
 
-        AvgTime = GamePlay == 0 ? 0 : (float)TotalTime / (float)GamePlay;
+        AvgTime = GamePlay == 0 ? 0 : (float)TotalTime / GamePlay;
     }
 
     void UpdateInStreak()
@@ -145,7 +145,7 @@ public class StatisticManager
     void OnTotalMoveNotify()
     {
         TotalMove++;
-        AvgMove = GamePlay == 0 ? 0 : (float)TotalMove / (float)GamePlay;
+        AvgMove = GamePlay == 0 ? 0 : (float)TotalMove / GamePlay;
     }
 
     void OnTotalTimeNotify()
