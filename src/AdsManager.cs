@@ -22,8 +22,7 @@ public class AdsManager : MonoBehaviour
     public void RequestBanner()
     {
 
-        string sID = string.Empty;
-        sID = "BANNER_AD_UNIT_ID";
+        string sID = "BANNER_AD_UNIT_ID";
         // Create an empty banner view.
 
         BannerView bannerView = new BannerView(sID, AdSize.SmartBanner, AdPosition.Top);
@@ -38,7 +37,7 @@ public class AdsManager : MonoBehaviour
         bannerView.OnAdClosed += OnAdClose;
     }
 
-    private void OnAdLoaded(object sender, EventArgs EventArgs)
+    private void OnAdLoaded(object sender, EventArgs e)
     {
         Messenger.Broadcast(Constant.Message.Msg_AdsLoaded);
     }
@@ -56,8 +55,7 @@ public class AdsManager : MonoBehaviour
     //Full banner
     public void InitFullAds()
     {
-        string id = string.Empty;
-        id = "INTERSTITIAL_AD_UNIT_ID";
+        string id = "INTERSTITIAL_AD_UNIT_ID";
         _interstitial = new InterstitialAd(id);
 
         // Add Event Handlers  
@@ -77,7 +75,7 @@ public class AdsManager : MonoBehaviour
     private void OnFullBannerFailToLoad(object sender, AdFailedToLoadEventArgs e)
     {
 
-        base.StartCoroutine("TryToLoad");
+        StartCoroutine("TryToLoad");
     }
 
     IEnumerator TryToLoad()

@@ -164,7 +164,7 @@ public class SolitaireController
         _listWaste.Clear();
 
         _nScoreStandard = 0;
-        _nScoreVegas = _eTypeScore == Score.Vegas && _bIsCumulative ? _nScoreVegas += VEGAS_SCORE : VEGAS_SCORE;
+        _nScoreVegas = _eTypeScore == Score.Vegas && _bIsCumulative ? _nScoreVegas + VEGAS_SCORE : VEGAS_SCORE;
         _nCountVegasClickDeck = 0;
 
         _listUndo.Clear();

@@ -71,8 +71,7 @@ public class UndoModel {
 	}
 
 	public string GetDescript(){
-		string data = string.Empty;
-		data = "Start Pos: " + _eStartPosition + "\n" + 
+		string data = "Start Pos: " + _eStartPosition + "\n" + 
 				"End Pos: " + _eEndPosition + "\n" +
 				"Start Index: " + _nStartIndex + "\n" +
 				"End Index: " + _nEndIndex + "\n" +

@@ -2,16 +2,12 @@
     {
         public static string ConvertToTime(int nTime)
         {
-            string sTime = string.Empty;
-
             int nSecond = nTime % 60;
             int nMinute = nTime / 60;
 
             string sSecond = nSecond < 10 ? "0" + nSecond.ToString() : nSecond.ToString();
 
-            sTime = nMinute + ":" + sSecond;
-
-            return sTime;
+            return nMinute + ":" + sSecond;
         }
 
         public static bool ConvetIntToBool(int nValue)
