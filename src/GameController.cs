@@ -1580,7 +1580,7 @@ public class GameController : MonoBehaviour
 			{
 				if (i > 0)
 				{
-					GameObject previousCard = _listPileUI[7 + j]._holder.GetCardWithIndex(i - 1);
+					GameObject previousCard = _listPileUI[MAX_PILE + j]._holder.GetCardWithIndex(i - 1);
 					previousCard.SetActive(true);
 				}
 
@@ -1649,7 +1649,7 @@ public class GameController : MonoBehaviour
 
 	private void OptimizeDrawFoundation(int nIndex)
 	{
-		HolderCard holderFound = _listPileUI[nIndex + 7]._holder;
+		HolderCard holderFound = _listPileUI[nIndex + MAX_PILE]._holder;
 
 		int nCount = holderFound.GetCount();
 		for (int i = 0; i < nCount; i++)

@@ -81,7 +81,7 @@ public class OptionPanel : PanelScript
         _timeMoveCheckbox.SetActive(Util.ConvetIntToBool(nIsDisplayTimeMove));
         _draw3Checkbox.SetActive(Util.ConvetIntToBool(nIsDraw3));
         _cumulativeCheckBox.SetActive(Util.ConvetIntToBool(nIsCumulative));
-        SetVegasObjectVisible(nType == 1);
+        SetVegasObjectVisible(nType == (int)Constant.TypeScore.Vegas);
         SetHighlightButton((Constant.TypeScore)nType);
     }
 
@@ -166,7 +166,7 @@ public class OptionPanel : PanelScript
     public void OnScoreNoneClick()
     {
         SetHighlightButton(Constant.TypeScore.None);
-        PlayerPrefs.SetInt(Constant.Option.TypeScore, -1);
+        PlayerPrefs.SetInt(Constant.Option.TypeScore, (int)Constant.TypeScore.None);
         Messenger.Broadcast<Constant.TypeScore>(Constant.Message.Msg_OptionButtonScore, Constant.TypeScore.None);
 
         SetVegasObjectVisible(false);
@@ -178,7 +178,7 @@ public class OptionPanel : PanelScript
     public void OnScoreStandardClick()
     {
         SetHighlightButton(Constant.TypeScore.Standard);
-        PlayerPrefs.SetInt(Constant.Option.TypeScore, 0);
+        PlayerPrefs.SetInt(Constant.Option.TypeScore, (int)Constant.TypeScore.Standard);
         Messenger.Broadcast<Constant.TypeScore>(Constant.Message.Msg_OptionButtonScore, Constant.TypeScore.Standard);
 
         SetVegasObjectVisible(false);
@@ -190,7 +190,7 @@ public class OptionPanel : PanelScript
     public void OnScoreVegasClick()
     {
         SetHighlightButton(Constant.TypeScore.Vegas);
-        PlayerPrefs.SetInt(Constant.Option.TypeScore, 1);
+        PlayerPrefs.SetInt(Constant.Option.TypeScore, (int)Constant.TypeScore.Vegas);
         Messenger.Broadcast<Constant.TypeScore>(Constant.Message.Msg_OptionButtonScore, Constant.TypeScore.Vegas); ;
 
         SetVegasObjectVisible(true);

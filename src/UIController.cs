@@ -58,7 +58,7 @@ public class UIController : MonoBehaviour
         // -1 is what the None score button writes; any other value, including a missing key read
         // as 0, shows the score text.
         int nType = PlayerPrefs.GetInt(Constant.Option.TypeScore);
-        _scoreText.gameObject.SetActive(nType != -1);
+        _scoreText.gameObject.SetActive(nType != (int)Constant.TypeScore.None);
 
         // Captured before any toggle moves the panel, so OnUpDownClick can return to this height.
         _defaultPosBotPanel = _botPanel.GetComponent<RectTransform>().localPosition;
