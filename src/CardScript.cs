@@ -212,10 +212,10 @@ using System.Collections;
 
             _cardBack.gameObject.SetActive(true);
 
-            Sequence sqFaceDowm = DOTween.Sequence();
-            sqFaceDowm.Append(transform.DORotate(new Vector3(0, 90, 0), TIME_SCALE));
-            sqFaceDowm.AppendCallback(CallbackFaceUp);
-            sqFaceDowm.Append(transform.DORotate(new Vector3(0, 0, 0), TIME_SCALE));
+            Sequence sqFaceUp = DOTween.Sequence();
+            sqFaceUp.Append(transform.DORotate(new Vector3(0, 90, 0), TIME_SCALE));
+            sqFaceUp.AppendCallback(CallbackFaceUp);
+            sqFaceUp.Append(transform.DORotate(new Vector3(0, 0, 0), TIME_SCALE));
 
             Sequence sqScale = DOTween.Sequence();
             sqScale.Append(transform.DOScale(new Vector3(1.4f, 1.2f, 0), TIME_SCALE));
@@ -234,10 +234,10 @@ using System.Collections;
 
         public void FaceDown()
         {
-            Sequence sqFaceDowm = DOTween.Sequence();
-            sqFaceDowm.Append(transform.DORotate(new Vector3(0, 90, 0), TIME_SCALE));
-            sqFaceDowm.AppendCallback(CallbackFaceDown);
-            sqFaceDowm.Append(transform.DORotate(new Vector3(0, 0, 0), TIME_SCALE).SetDelay(0.1f));
+            Sequence sqFaceDown = DOTween.Sequence();
+            sqFaceDown.Append(transform.DORotate(new Vector3(0, 90, 0), TIME_SCALE));
+            sqFaceDown.AppendCallback(CallbackFaceDown);
+            sqFaceDown.Append(transform.DORotate(new Vector3(0, 0, 0), TIME_SCALE).SetDelay(0.1f));
 
             Sequence sqScale = DOTween.Sequence();
             sqScale.Append(transform.DOScale(new Vector3(1.4f, 1.2f, 0), TIME_SCALE));

@@ -161,8 +161,8 @@ public class GameController : MonoBehaviour
 		AchievementManager.GetInstance().Init();
 		LeaderboardManager.LoginNative();
 
-		bool IsSoundOn = Util.ConvetIntToBool(PlayerPrefs.GetInt(Constant.Option.IsSoundOff));
-		SoundManager.GetInstance().SoundOff = IsSoundOn;
+		bool bIsSoundOff = Util.ConvetIntToBool(PlayerPrefs.GetInt(Constant.Option.IsSoundOff));
+		SoundManager.GetInstance().SoundOff = bIsSoundOff;
 		CheckLeftHand(Util.ConvetIntToBool(PlayerPrefs.GetInt(Constant.Option.IsLeftHand)));
 		int nDraw = PlayerPrefs.GetInt(Constant.Option.IsDraw3);
 		CheckDraw3(Util.ConvetIntToBool(nDraw));
@@ -231,9 +231,9 @@ public class GameController : MonoBehaviour
 		StatisticModel model = (StatisticModel)bf.Deserialize(file);
 		file.Close();
 
-		StatisticManager.GetInstance().LoadFromJson(model);
+		StatisticManager.GetInstance().LoadStatistic(model);
 	}
-	private void LoadLastSave(string json)
+	private void LoadLastSave(string strFileURL)
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		using FileStream file = File.Open(Application.persistentDataPath + "/" + SAVE_GAME_NAME, FileMode.Open);
@@ -1210,8 +1210,8 @@ public class GameController : MonoBehaviour
 	private bool DisplayHintPileWithWaste()
 	{
 		int nPileIndex = -1;
-		bool bCanHintFromPileToFoundation = _solitaireController.CheckHintPileWithWaste(ref nPileIndex);
-		if (bCanHintFromPileToFoundation)
+		bool bCanHintFromWasteToPile = _solitaireController.CheckHintPileWithWaste(ref nPileIndex);
+		if (bCanHintFromWasteToPile)
 		{
 			Vector2 posStart = _wasteUI.GetLastCardActive().transform.position;
 
@@ -1221,7 +1221,7 @@ public class GameController : MonoBehaviour
 			_wasteUI.RemoveLastCardActive();
 			AutoMoveHint(posStart, posEnd, true, _listPileUI[nPileIndex].gameObject, lIstCard);
 		}
-		return bCanHintFromPileToFoundation;
+		return bCanHintFromWasteToPile;
 	}
 	private bool DisplayHintPileWithPile()
 	{

@@ -61,7 +61,7 @@ public class StatisticManager
         return statisticModel;
     }
 
-    public void LoadFromJson(StatisticModel model)
+    public void LoadStatistic(StatisticModel model)
     {
         GamePlay = model.GamePlay;
         GameWon = model.GameWon;
