@@ -154,8 +154,7 @@ using System.Collections.Generic;
 
         public void LoadModel(AchievementStoreModel model)
         {
-            Dictionary<string, bool> dictTemp = model._listAchievement;
-            foreach (var dict in dictTemp)
+            foreach (var dict in model._listAchievement)
             {
                 _listAchievement.Add(dict.Key, dict.Value);
             }
