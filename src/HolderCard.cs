@@ -67,7 +67,7 @@ public class HolderCard : MonoBehaviour {
 		}
 		_listHoldCard.Add(card);
 		card.transform.SetParent(transform.parent.transform);
-		int nDelta = bIsFaceUp ? DELTA_Y_WITH_CARD_FACEUP : DELTA_Y_WITH_CARD_FACEUP;
+		int nDelta = bIsFaceUp ? DELTA_Y_WITH_CARD_FACEUP : DELTA_Y_WITH_CARD_FACEDOWN;
 
 		switch (_typeHolder)
 		{
